@@ -122,6 +122,8 @@ namespace UnityEngine
 
         public bool CompareTag(string other) => tag == other;
 
+        public static GameObject Find(string name) => Host.objects.Find(go => go.name == name && go.activeInHierarchy);
+
         internal Component Add(Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
