@@ -20,16 +20,10 @@ public static class Program
         man = Extras.Man();
 
         Say("Walk right to the star.");
-        WalkTo(3);
-        Host.Touch(man.gameObject, GameObject.Find("Star"));
-        Host.Step();
+        WalkInto("Star", 3);
         Say("Pick up the key and open the lock.");
-        WalkTo(6);
-        Host.Touch(man.gameObject, GameObject.Find("Key"));
-        Host.Step();
-        WalkTo(8.5f);
-        Host.Touch(man.gameObject, GameObject.Find("Lock"));
-        Host.Step();
+        WalkInto("Key", 6);
+        WalkInto("Lock", 8.5f);
         Say("Talk to the pig farmer.");
         WalkTo(11);
         for (int line = 0; line < 3; line++)
@@ -42,9 +36,7 @@ public static class Program
         Host.Touch(man.gameObject, boxling);
         Host.Step(40);
         Say("Save at the pole.");
-        WalkTo(20);
-        Host.Touch(man.gameObject, GameObject.Find("Pole"));
-        Host.Step();
+        WalkInto("Pole", 20);
         WalkTo(22);
         Host.Untouch(man.gameObject, GameObject.Find("Pole"));
         Say("Run into the Spiketrotter.");
@@ -66,6 +58,13 @@ public static class Program
         World.Sensor(boxling, 0);
         World.Zone("Pole", 20, 0).AddComponent<Pole>();
         World.Thing("Spiketrotter", 24, 0).AddComponent<Spiketrotter>().Set("speed", 0f);
+    }
+
+    static void WalkInto(string name, float x)
+    {
+        WalkTo(x);
+        Host.Touch(man.gameObject, GameObject.Find(name));
+        Host.Step();
     }
 
     static void WalkTo(float x)
