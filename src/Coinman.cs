@@ -27,6 +27,7 @@ public class Coinman : Super
     private void Start()
     {
         feet = GroundCheck.GetGroundCheck(gameObject, 1);
+        equippedTool = SaveFile.currentFile.equippedTool;
         if (SaveFile.currentFile.hasCheckpoint)
         {
             transform.position = SaveFile.currentFile.checkpoint;

@@ -29,6 +29,7 @@ public class SaveFile
     public string area = "";
     public bool hasCheckpoint;
     public Vector3 checkpoint;
+    public string equippedTool = "";
 
     private static string FilePath()
     {
@@ -53,12 +54,14 @@ public class SaveFile
     }
 
     /// <summary>
-    /// Copies the live state the file does not hold yet: the player's position, as the checkpoint.
+    /// Copies the live state the file does not hold yet: the player's position, as the checkpoint,
+    /// and the tool in hand.
     /// </summary>
     public static void UpdateData()
     {
         currentFile.checkpoint = Extras.Man().transform.position;
         currentFile.hasCheckpoint = true;
+        currentFile.equippedTool = Extras.Man().equippedTool;
     }
 
     public int NumberInInventory(string name)

@@ -32,6 +32,7 @@ public class SaveAndPickupTests
             box.AddComponent<Boxling>();
         });
         Touch(man, key);
+        man.equippedTool = "flipper";
         man.transform.position = pole.transform.position;
         Touch(man, pole);
         Touch(man, coin);
@@ -42,6 +43,7 @@ public class SaveAndPickupTests
         Assert.False(man);
         man = Extras.Man();
         Assert.Equal(5, man.PosX);
+        Assert.Equal("flipper", man.equippedTool);
         Assert.Equal(1, SaveFile.currentFile.NumberInInventory("keyr"));
         Assert.Equal(0, SaveFile.currentFile.NumberInInventory("coin"));
         Assert.False(key);
