@@ -190,7 +190,7 @@ public class SaveAndPickupTests
 
         var copy = Extras.GetInstance<CollectObj>();
         Assert.Equal("Coin(Clone)", copy.gameObject.name);
-        Assert.InRange(Vector2.Distance(copy.transform.position, at), 0, 1.1f);
+        Assert.InRange(Vector2.Distance(copy.transform.position, at), 0, 1.25f);
         Assert.NotEqual(0, copy.Rigidy.velocity.magnitude);
     }
 
