@@ -10,12 +10,6 @@ public class BossTests
         Host.Touch(a, b);
     }
 
-    static void Stomp(Coinman man, GameObject boss, float height = 2)
-    {
-        man.transform.position = boss.transform.position + new Vector3(0, height);
-        Touch(man.gameObject, boss);
-    }
-
     static GameObject Reward(GameObject boss)
     {
         var reward = World.Zone("Reward", 0, 0);
@@ -59,7 +53,7 @@ public class BossTests
             int stomps = 0;
             for (; boss && stomps < 50; stomps++)
             {
-                Stomp(Extras.Man(), boss);
+                Play.Stomp(Extras.Man(), boss);
                 Play.Seconds(0.15f);
             }
             return stomps;
@@ -79,7 +73,7 @@ public class BossTests
         Assert.Equal(10, dude.VelY);
         Play.Seconds(1.1f);
         Assert.True(dude.r);
-        Stomp(man, boss);
+        Play.Stomp(man, boss);
         Play.Seconds(0.15f);
         Assert.Equal(2.5f, dude.speed);
         Assert.Equal(19, StompsToBeat());
@@ -107,7 +101,7 @@ public class BossTests
             wall = World.Thing("Wall", 12, 0);
             reward = Reward(boss);
         });
-        Stomp(man, boss, 0);
+        Play.Stomp(man, boss, 0);
         Host.Step();
         Assert.True(man == null);
 
@@ -120,7 +114,7 @@ public class BossTests
         Assert.Equal(16, Camera.main.transform.position.x);
         Assert.Equal("!smallboss", Extras.Sounds().CurrentTrack);
         // No bossKey: a stomp only bounces the player.
-        Stomp(man, boss, 1);
+        Play.Stomp(man, boss, 1);
         Assert.Equal(man.jumpSpeed, man.VelY);
         Host.Step();
         Assert.True(man);
@@ -144,7 +138,7 @@ public class BossTests
         {
             Assert.True(boss);
             SaveFile.currentFile.InventorySet("bossKey", 1);
-            Stomp(man, boss, 0);
+            Play.Stomp(man, boss, 0);
             Assert.False(SaveFile.currentFile.InventoryHas("bossKey"));
             Play.Seconds(0.5f);
         }
@@ -201,7 +195,7 @@ public class BossTests
         {
             Assert.True(boss);
             SaveFile.currentFile.InventorySet("bossKey", 1);
-            Stomp(man, boss, 0);
+            Play.Stomp(man, boss, 0);
             Play.Seconds(0.5f);
         }
         Beaten(man, boss, reward);
@@ -218,7 +212,7 @@ public class BossTests
             World.Sensor(boss, -1);
             reward = Reward(boss);
         });
-        Stomp(man, boss);
+        Play.Stomp(man, boss);
         Host.Step();
         Assert.True(man == null);
 
@@ -230,7 +224,7 @@ public class BossTests
         {
             Assert.True(boss);
             boss.SendMessage("Flipped");
-            Stomp(man, boss);
+            Play.Stomp(man, boss);
             Play.Seconds(1);
         }
         Beaten(man, boss, reward);
@@ -255,10 +249,10 @@ public class BossTests
             for (int i = 0; i < 3 + hit; i++)
             {
                 Assert.Equal("walk", anim.Current);
-                Stomp(man, boss);
+                Play.Stomp(man, boss);
             }
             Assert.Equal("flipped", anim.Current);
-            Stomp(man, boss);
+            Play.Stomp(man, boss);
             Play.Seconds(0.25f);
         }
         Beaten(man, boss, reward);
@@ -287,7 +281,7 @@ public class BossTests
             bush.camlock = new Vector2(4, 2);
             reward = Reward(boss);
         });
-        Stomp(man, boss);
+        Play.Stomp(man, boss);
         Host.Step();
         Assert.True(man == null);
 
@@ -311,7 +305,7 @@ public class BossTests
             for (int f = 0; f < 900 && (orange.Collidy.enabled || !body.enabled); f++)
                 Host.Step();
             Assert.True(boss);
-            Stomp(man, boss);
+            Play.Stomp(man, boss);
         }
         Beaten(man, boss, reward);
         Assert.True(door.Collidy.enabled);

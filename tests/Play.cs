@@ -41,11 +41,12 @@ public static class Play
     public static void Seconds(float seconds) => Host.Step((int)(seconds * 60) + 1);
 
     /// <summary>
-    /// Puts the player just above the object and lets it land on it.
+    /// Puts the player above the object and lets it land on it, as a new contact.
     /// </summary>
-    public static void Stomp(Coinman man, GameObject target)
+    public static void Stomp(Coinman man, GameObject target, float height = 2)
     {
-        man.transform.position = target.transform.position + new Vector3(0, 1);
+        man.transform.position = target.transform.position + new Vector3(0, height);
+        Host.Untouch(man.gameObject, target);
         Host.Touch(man.gameObject, target);
     }
 }
