@@ -157,15 +157,10 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool isPlaying { get; private set; }
+        public void Play() => Debug.Log((loop ? "[music] " : "[sound] ") + clip.name);
 
-        public void Play()
-        {
-            isPlaying = true;
-            Debug.Log((loop ? "[music] " : "[sound] ") + clip.name);
-        }
-
-        public void Stop() => isPlaying = false;
+        /// <summary>Silence prints nothing.</summary>
+        public void Stop() { }
 
         public void PlayOneShot(AudioClip shot) => Debug.Log("[sound] " + shot.name);
     }
