@@ -95,6 +95,7 @@ public class Coinman : Super
         if (Input.GetKeyUp(KeyCode.UpArrow) && normJump && VelY > 0)
         {
             VelY /= 2;
+            normJump = false;
         }
 
         if (Input.GetKeyDown(KeyCode.X) && equippedTool == "flipper")

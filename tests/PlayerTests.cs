@@ -34,7 +34,10 @@ public class PlayerTests
         Host.Press(KeyCode.UpArrow);
         Host.Step();
         Assert.Equal(man.jumpSpeed / 2, man.VelY);
+        // The jump was cut once already.
         Host.Release(KeyCode.UpArrow);
+        Host.Step();
+        Assert.Equal(man.jumpSpeed / 2, man.VelY);
         man.doubleJump = true;
         Play.Tap(KeyCode.UpArrow);
         Assert.False(man.doubleJump);
