@@ -60,7 +60,7 @@ public class GreatBushian : Super
         {
             Drop();
             trigger.SendMessage("Trigger");
-            Destroy(orangespikes);
+            Destroy(orangespikes.gameObject);
             Destroy(gameObject);
         }
 

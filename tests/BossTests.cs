@@ -309,5 +309,10 @@ public class BossTests
         }
         Beaten(man, boss, reward);
         Assert.True(door.Collidy.enabled);
+
+        SaveFile.Save(SaveFile.currentFile);
+        Extras.Man().DieInstantly();
+        Host.Step();
+        Assert.Null(GameObject.Find("Orange"));
     }
 }
