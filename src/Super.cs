@@ -100,11 +100,17 @@ public class Super : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows this object's drops; an object without a Drop drops nothing.
+    /// Shows this object's drops; an object without a Drop drops nothing. Each drop's save key is
+    /// fixed where the scene put it, before it is scattered.
     /// </summary>
     public void Drop()
     {
-        GetComponent<Drop>()?.DropItems();
+        var drop = GetComponent<Drop>();
+        if (drop == null)
+            return;
+        foreach (var item in drop.drops)
+            item.GetComponent<Super>()?.SaveKey();
+        drop.DropItems();
     }
 
     /// <summary>

@@ -163,11 +163,13 @@ public class SaveAndPickupTests
         GameObject boss = null, box = null, key = null;
         var man = Play.Scene(() =>
         {
+            // The Drop starts before its owner, and the key after both.
+            boss = World.Thing("Boss", 10, 0);
+            var drop = boss.AddComponent<Drop>();
+            boss.AddComponent<BigDude>().Set("health", 1);
             key = World.Zone("Key", 0, 5);
             key.AddComponent<Key>();
-            boss = World.Thing("Boss", 10, 0);
-            boss.AddComponent<BigDude>().Set("health", 1);
-            boss.AddComponent<Drop>().drops = new List<GameObject> { key };
+            drop.drops = new List<GameObject> { key };
             var coin = Host.Prefab("Coin");
             coin.AddComponent<Collider2D>();
             coin.AddComponent<Rigidbody2D>();
@@ -192,6 +194,12 @@ public class SaveAndPickupTests
         Assert.Equal("Coin(Clone)", copy.gameObject.name);
         Assert.InRange(Vector2.Distance(copy.transform.position, at), 0, 1.25f);
         Assert.NotEqual(0, copy.Rigidy.velocity.magnitude);
+
+        // A taken reward stays taken after a reload.
+        Touch(man, key);
+        Reload();
+        Assert.Null(Extras.GetInstance<Key>());
+        Assert.Equal(1, SaveFile.currentFile.NumberInInventory("keyr"));
     }
 
     [Fact]
