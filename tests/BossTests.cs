@@ -310,9 +310,7 @@ public class BossTests
         Beaten(man, boss, reward);
         Assert.True(door.Collidy.enabled);
 
-        SaveFile.Save(SaveFile.currentFile);
-        Extras.Man().DieInstantly();
-        Host.Step();
+        Play.Reload();
         Assert.Null(GameObject.Find("Orange"));
     }
 }

@@ -30,6 +30,17 @@ public static class Play
         return Extras.Man();
     }
 
+    /// <summary>
+    /// Saves, then dies, which loads that save and the scene again.
+    /// </summary>
+    public static Coinman Reload()
+    {
+        SaveFile.Save(SaveFile.currentFile);
+        Extras.Man().DieInstantly();
+        Host.Step();
+        return Extras.Man();
+    }
+
     public static void Tap(KeyCode key)
     {
         Host.Press(key);

@@ -4,14 +4,6 @@ using Xunit;
 
 public class SaveAndPickupTests
 {
-    static Coinman Reload()
-    {
-        SaveFile.Save(SaveFile.currentFile);
-        Extras.Man().DieInstantly();
-        Host.Step();
-        return Extras.Man();
-    }
-
     static void Touch(Component a, GameObject b) => Host.Touch(a.gameObject, b);
 
     static string Popup() => Extras.GotItemText().GetComponent<TextMesh>().text;
@@ -122,7 +114,7 @@ public class SaveAndPickupTests
         Play.Seconds(3);
         Assert.Equal("", Popup());
 
-        Reload();
+        Play.Reload();
         Assert.Null(Extras.GetInstance<CollectObj>());
         Assert.Null(Extras.GetInstance<Key>());
         Assert.Null(Extras.GetInstance<Star>());
@@ -197,7 +189,7 @@ public class SaveAndPickupTests
 
         // A taken reward stays taken after a reload.
         Touch(man, key);
-        Reload();
+        Play.Reload();
         Assert.Null(Extras.GetInstance<Key>());
         Assert.Equal(1, SaveFile.currentFile.NumberInInventory("keyr"));
     }
@@ -259,7 +251,7 @@ public class SaveAndPickupTests
         Play.Seconds(0.5f);
         Assert.False(door);
 
-        Reload();
+        Play.Reload();
         Assert.False(door);
     }
 }
