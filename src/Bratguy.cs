@@ -37,12 +37,13 @@ public class Bratguy : TalkObj
         "Just walk up to an item and press enter.",
         "You can buy bratwurst in exchange for Stars and Bratwurst Bucks."
     };
+    bool noticed;
 
     protected override void Update()
     {
         base.Update();
-        // His face follows ActionDone every frame, so he stays happy after the handover.
-        if (ActionDone)
+        // His face follows ActionDone every frame, and turns happy once he notices the brat, so he stays happy through and after the handover.
+        if (ActionDone || noticed)
         {
             puffermation.Current = "happy";
         }
@@ -60,6 +61,7 @@ public class Bratguy : TalkObj
             if (SaveFile.currentFile.InventoryHas("goldbrat"))
             {
                 yield return StartCoroutine(Dialogue.talky.Box(beforeBrat));
+                noticed = true;
                 puffermation.Current = "happy";
                 yield return StartCoroutine(Dialogue.talky.Box(noticeBrat));
                 yield return StartCoroutine(Extras.GetInstance<UseEffect>().LoseItem("goldbrat"));

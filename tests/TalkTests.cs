@@ -72,7 +72,11 @@ public class TalkTests
             brat = World.Thing("Bratguy", 1, 0).AddComponent<Bratguy>();
             Data.InventoryAdd("goldbrat");
         });
-        Space(7);
+        Space(3);
+        Host.Step();
+        Assert.Equal("WAIT! IS THAT WHAT I THINK IT IS?!", Said);
+        Assert.Equal("happy", brat.puffermation.Current);
+        Space(4);
         Assert.False(Data.InventoryHas("goldbrat"));
         Assert.False(Data.InventoryHas("gavegold"));
         Assert.True(Extras.GetInstance<UseEffect>().Rendy.enabled);
